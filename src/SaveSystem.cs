@@ -1,0 +1,44 @@
+using UnityEngine;
+
+using System;
+using System.IO;
+
+
+
+public class SaveSystem
+{
+    public static void SaveData(SettingsMenu settings)
+    {
+        // The file holds JsonUtility JSON text, whatever its extension says.
+        string path = Application.persistentDataPath + "/settings.hoodie";
+
+        SettingsData data = new SettingsData(settings);
+
+        File.WriteAllText(path, JsonUtility.ToJson(data));
+    }
+
+    public static SettingsData LoadSettings()
+    {
+        string path = Application.persistentDataPath + "/settings.hoodie";
+        if (File.Exists(path))
+        {
+            try
+            {
+                SettingsData data = JsonUtility.FromJson<SettingsData>(File.ReadAllText(path));
+
+                return data;
+            }
+            catch (ArgumentException)
+            {
+                Debug.Log("Save file could not be read in " + path);
+                // Null tells the caller to use its defaults.
+                return null;
+            }
+        }
+        else
+        {
+            Debug.Log("Save file not found in " + path);
+            return null;
+        }
+    }
+}
