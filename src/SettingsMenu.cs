@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class SettingsMenu : MonoBehaviour
 {
-    private const float init_music_vol = 0.5f;
+    private const float init_music_vol = 500f;
 
     public GameObject debug_menu_obj;
     public GameObject cheat_menu_obj;
@@ -69,7 +69,7 @@ public class SettingsMenu : MonoBehaviour
             debug = false;
             cheat = false;
             // With no save file, or one that can't be parsed, the defaults are debug off, cheat
-            // off and volume 0.5.
+            // off and volume 500, half volume once ApplySettings divides it by 1000.
             music_volume = init_music_vol;
         }
     }
