@@ -87,7 +87,7 @@ namespace UnityEngine
         static void Clear()
         {
             destroys.Clear();
-            scene.Where(o => o.transform.parent == null).ToList().ForEach(Remove);
+            scene.Where(o => o.transform.parent is null).ToList().ForEach(Remove);
         }
 
         internal static void Destroy(GameObject target, float delay) => destroys.Add((target, time + delay));

@@ -14,27 +14,27 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => parent == null ? localPosition : parent.TransformPoint(localPosition);
-            set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
+            get => parent is null ? localPosition : parent.TransformPoint(localPosition);
+            set => localPosition = parent is null ? value : parent.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => parent == null ? localRotation : parent.rotation * localRotation;
-            set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
+            get => parent is null ? localRotation : parent.rotation * localRotation;
+            set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
-        internal Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+        internal Vector3 lossyScale => parent is null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
         Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, point);
-            return parent == null ? local : parent.TransformPoint(local);
+            return parent is null ? local : parent.TransformPoint(local);
         }
 
         Vector3 InverseTransformPoint(Vector3 point)
         {
-            Vector3 local = parent == null ? point : parent.InverseTransformPoint(point);
+            Vector3 local = parent is null ? point : parent.InverseTransformPoint(point);
             return Vector3.Unscale(Quaternion.Inverse(localRotation) * (local - localPosition), localScale);
         }
 
