@@ -52,9 +52,13 @@ public class RivalTests : SceneTest
     public void PlayerOnTheStartBlockSendsTheRivalToItsLastPointThenOnItsRoute()
     {
         EnemyController rival = Rival();
+        if (rival.transform.localScale.x > 0)
+        {
+            Trigger("Enter", rival, Make("vertical_bound"));
+        }
         float x = rival.transform.position.x;
         StartRun(rival);
-        Assert.NotEqual(x, rival.transform.position.x);
+        Assert.True(rival.transform.position.x < x);
         Engine.Run(1.1f);
         var animator = rival.GetComponent<Animator>();
         var body = rival.GetComponent<Rigidbody2D>();
