@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -22,12 +21,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object other) => other is Object o && this == o;
         public override int GetHashCode() => base.GetHashCode();
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            Transform from = Root(original).transform;
-            return Instantiate(original, from.position, from.rotation);
-        }
 
         /// <summary>The copy keeps the original's local pose under the new parent.</summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Copy(original, parent, null);
