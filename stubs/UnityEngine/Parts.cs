@@ -35,7 +35,7 @@ namespace UnityEngine
 
         public AudioClip clip;
         public bool loop;
-        public float spatialBlend = 1;
+        public float spatialBlend;
         public bool isPlaying { get; private set; }
         public float volume { get => volumeLevel; set => volumeLevel = Mathf.Clamp01(value); }
 
