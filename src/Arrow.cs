@@ -50,8 +50,8 @@ public class Arrow : MonoBehaviour
 
     public void StartMoving()
     {
-        // If this runs while Moving is already going, a second Moving starts and the arrow turns
-        // twice as fast.
+        // A Moving that is already going is stopped first, so only one ever runs.
+        StopCoroutine("Moving");
         StartCoroutine("Moving");
     }
 }

@@ -67,9 +67,8 @@ public class ChickenController : MonoBehaviour
 
     void OnCollisionExit2D(Collision2D collision)
     { // курица закончила контактировать
-        // Leaving any non-player collider counts as leaving the ground, even while standing on
-        // another one.
-        if (collision.gameObject.name != "Player")
+        // Only leaving the block it walks on counts as leaving the ground.
+        if (collision.gameObject == block)
         {
             block = null;
             onGround = false;

@@ -36,10 +36,11 @@ public class ElevatorController : MonoBehaviour
         RaycastHit2D hit = Physics2D.Raycast(raycast_position, Vector2.up, ray_length);
         if (hit.collider != null && hit.collider.name == "elevator_bound") {
             float offset = 10f;
-            // Runs every frame while the bound is hit, queuing a GoToStart each time; all fire 10
-            // s after their frame.
+            // Runs every frame while the bound is hit, but queues a GoToStart only when none is
+            // pending; it fires 10 s later.
             StopCoroutine("Up");
-            Invoke("GoToStart", offset);
+            if (!IsInvoking("GoToStart"))
+                Invoke("GoToStart", offset);
         }
         // Pushes coroutine-driven transform moves into physics before the next raycast.
         Physics2D.SyncTransforms();

@@ -210,8 +210,10 @@ public class EnemyController : MonoBehaviour
     }
    
     public void SetBadEndingParams() {
-        // Freezes the rival in place with physics and collisions off for the bad ending; Restart
-        // restores mass and gravity to 1.
+        // Freezes the rival in place with its steps stopped and physics and collisions off for the
+        // bad ending; Restart restores mass and gravity to 1 and idling.
+        StopAllCoroutines();
+        Stop();
         playerRB.mass = 0;
         playerRB.gravityScale = 0;
         playerRB.velocity = Vector2.zero;

@@ -60,7 +60,8 @@ public class Gear : MonoBehaviour
 
     public void StartMoving()
     {
-        // Calling this while Moving is already running starts a second loop and doubles the speed.
+        // A Moving that is already running is stopped first, so only one loop ever runs.
+        StopCoroutine("Moving");
         StartCoroutine("Moving");
     }
 }

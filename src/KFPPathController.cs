@@ -108,7 +108,7 @@ public class KFPPathController : MonoBehaviour
         foreach (GameObject block in blocks)
         {
             if (block.GetComponent<Collider2D>().enabled)
-                return;
+                continue;
 
             block.GetComponent<Collider2D>().enabled = true;
 

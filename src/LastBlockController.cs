@@ -56,6 +56,8 @@ public class LastBlockController : MonoBehaviour {
         // Restoring only after a disable keeps repeat bound signals from firing "restore" on
         // standing blocks.
         if (is_disabled) {
+            // Crumbles still waiting for their delay are cancelled.
+            StopAllCoroutines();
             foreach (GameObject block in blocks) {
                 block.GetComponent<Collider2D>().enabled = true;
             }

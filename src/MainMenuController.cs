@@ -26,8 +26,7 @@ public class MainMenuController : MonoBehaviour
     }
 
     /// <summary>
-    /// Volume climbs by deltaTime/3 each 0.1 second pause, so at 60 fps it gains about 0.0056 per
-    /// step and the fade runs far longer than 3 seconds.
+    /// Volume climbs by 0.1/3 each 0.1 second pause, so a fade from 0 to 1 takes 3 seconds.
     /// </summary>
     IEnumerator FadeInMusic() {
 
@@ -37,7 +36,7 @@ public class MainMenuController : MonoBehaviour
         audioSource.Play();
         while(volume < maxVolume)
         {
-            volume += Time.deltaTime / fadeInTime;
+            volume += duration / fadeInTime;
 
             // Clamped to 0..1, so a maxVolume above 1 never ends the loop.
             audioSource.volume = Mathf.Clamp01(volume);

@@ -65,8 +65,9 @@ public class MusicZone : MonoBehaviour
     {
         if (other.gameObject.name == "Player")
         {
-            if (!isPlaying)
+            if (!isPlaying || isFading)
             {
+                StopAllCoroutines();
                 StartCoroutine(FadeInMusic());
             }
         }
@@ -78,6 +79,7 @@ public class MusicZone : MonoBehaviour
         {
             if (isPlaying)
             {
+                StopAllCoroutines();
                 StartCoroutine(FadeOutMusic());
             }
         }
@@ -94,9 +96,8 @@ public class MusicZone : MonoBehaviour
         // The volume is clamped to 1, so a maxVolume above 1 would keep this loop running forever.
         while (volume < maxVolume)
         {
-            // deltaTime is added only once every 0.1 s, so a full fade takes far longer than
-            // fadeInTime.
-            volume += Time.deltaTime/ fadeInTime;
+            // Each 0.1 s step adds 0.1 s worth, so a full fade takes fadeInTime.
+            volume += duration / fadeInTime;
             audioSource.volume = Mathf.Clamp01(volume);
             yield return new WaitForSeconds(duration);
         }
@@ -112,7 +113,7 @@ public class MusicZone : MonoBehaviour
 
         while (volume > 0f)
         {
-            volume -= Time.deltaTime/ fadeOutTime;
+            volume -= duration / fadeOutTime;
             audioSource.volume = Mathf.Clamp01(volume);
             yield return new WaitForSeconds(duration);
         }

@@ -65,6 +65,7 @@ public class Pendulum : MonoBehaviour
 
     public void StartMoving()
     {
+        StopCoroutine("Moving");
         StartCoroutine("Moving");
     }
 }

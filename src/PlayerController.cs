@@ -156,9 +156,9 @@ public class PlayerController : MonoBehaviour
             return;
         }
         // on land side
-        if (p1.y < transform.position.y) {
-            // A contact below the centre at differing heights is a side hit while sliding on a
-            // corner, so it bounces like a wall.
+        if (p1.y < transform.position.y && (p1.x - transform.position.x) * direction > 0) {
+            // A contact below the centre at differing heights, ahead of the player, is a side hit
+            // while sliding on a corner, so it bounces like a wall once.
             direction *= -1;
             jumpSpeed /= 2;
         }

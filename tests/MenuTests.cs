@@ -18,9 +18,9 @@ public class MenuTests : SceneTest
         Assert.False(audio.isPlaying);
         Engine.Run(0.5f);
         Assert.True(audio.isPlaying);
-        Assert.InRange(audio.volume, 0.001f, 0.05f);
-        Engine.Run(12);
-        Assert.InRange(audio.volume, 0.5f, 0.51f);
+        Assert.InRange(audio.volume, 0.1f, 0.2f);
+        Engine.Run(1.5f);
+        Assert.InRange(audio.volume, 0.5f, 0.54f);
 
         menu.StartGame();
         Engine.Step();

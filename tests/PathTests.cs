@@ -53,6 +53,7 @@ public class PathTests : SceneTest
     {
         KFPPathController path = Path();
         GameObject player = GameObject.Find("Player"), blue = GameObject.Find("blue_path_block"), red = GameObject.Find("red_path_block");
+        path.blocks = path.blocks.Prepend(blue).ToArray();
         Trigger("Enter", blue, player);
         Assert.Equal("blue_path", path.path);
         Assert.Equal(path.blue_light.color, path.lights[0].color);
@@ -86,6 +87,11 @@ public class PathTests : SceneTest
         Engine.Run(0.5f);
         Assert.Equal(1.5f, chicken.transform.position.x, 0.06f);
         Assert.True(chicken.transform.localScale.x < 0);
+        float x = chicken.transform.position.x;
+        Collide("Enter", chicken, Box(Make("next_block", 3, 0), 2, 0.5f));
+        Collide("Exit", chicken, GameObject.Find("blue_path_block"));
+        Engine.Run(0.2f);
+        Assert.NotEqual(x, chicken.transform.position.x);
 
         Collide("Enter", chickens[0], chickens[1]);
         Collide("Enter", chickens[1], chickens[0]);
@@ -162,7 +168,8 @@ public class PathTests : SceneTest
     public void ArrowsGearsAndPendulumsTurnAndStopWithTheirTimeBlock()
     {
         var block = Add<TimeBlockController>("time_block");
-        GameObject[] blocks = { block.gameObject };
+        var block2 = Add<TimeBlockController>("time_block_2");
+        GameObject[] blocks = { block.gameObject, block2.gameObject };
         var arrow = Add<Arrow>("arrow");
         arrow.timeBlocks = blocks;
         var gear = Add<Gear>("gear");
@@ -180,11 +187,15 @@ public class PathTests : SceneTest
         Assert.InRange(angles.Max(), 22, 23.05f);
 
         Trigger("Enter", block, Make("Player"));
+        Trigger("Enter", block2, Make("Player"));
         float[] stopped = { Angle(arrow), Angle(gear), Angle(pendulum) };
         Engine.Run(4.9f);
         Assert.Equal(stopped, new[] { Angle(arrow), Angle(gear), Angle(pendulum) });
         Engine.Run(0.2f);
         Assert.True(Angle(arrow) > stopped[0] && Angle(gear) > stopped[1] && Angle(pendulum) != stopped[2]);
+        stopped = new[] { Angle(arrow), Angle(gear) };
+        Engine.Run(0.3f);
+        Assert.All(new[] { Angle(arrow) - stopped[0], Angle(gear) - stopped[1] }, turn => Assert.InRange(turn, 2.5f, 4));
 
         var point = Add<GearPointController>("gear_point");
         point.gear = gear.gameObject;

@@ -63,6 +63,7 @@ public class PlayerTests : SceneTest
         Assert.Equal(x - 0.7f, player.transform.position.x, 0.06f);
         x = player.transform.position.x;
         Collide("Stay", player, wall, new Vector2(x - 0.5f, -0.1f), new Vector2(x - 0.4f, -0.4f));
+        Collide("Stay", player, wall, new Vector2(x - 0.5f, -0.1f), new Vector2(x - 0.4f, -0.4f));
         Assert.Equal(1, player.direction);
         Engine.Run(0.5f);
         Assert.Equal(x + 0.35f, player.transform.position.x, 0.06f);

@@ -101,6 +101,8 @@ public class RivalTests : SceneTest
         Trigger("Enter", bound, Make("Player"));
         Assert.False(blocks[0].GetComponent<Animator>().GetBool("restore"));
 
+        StartRun(rival);
+        Engine.Run(1.1f);
         rival.GetComponent<Rigidbody2D>().velocity = new Vector2(1, 1);
         Collide("Enter", throne, rival);
         Assert.All(blocks.Concat(new[] { lastObject, rival.gameObject }).SelectMany(o => o.GetComponents<Collider2D>()), c => Assert.False(c.enabled));
@@ -110,6 +112,9 @@ public class RivalTests : SceneTest
         Assert.All(blocks, b => Assert.False(b.GetComponent<Animator>().GetBool("destroy")));
         Engine.Run(0.45f);
         Assert.All(blocks, b => Assert.True(b.GetComponent<Animator>().GetBool("destroy")));
+        float x = rival.transform.position.x;
+        Engine.Run(2);
+        Assert.Equal((x, Vector2.zero), (rival.transform.position.x, body.velocity));
 
         Trigger("Enter", bound, Find<Collider2D>("Player"));
         Assert.All(blocks.Concat(new[] { lastObject }).SelectMany(o => o.GetComponents<Collider2D>()), c => Assert.True(c.enabled));

@@ -164,6 +164,8 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) => invocations.RemoveAll(i => i.name == methodName);
 
+        public bool IsInvoking(string methodName) => invocations.Any(i => i.name == methodName);
+
         /// <summary>Resumes the coroutines and runs the invokes that are due, each at most once a frame.</summary>
         internal void RunDue()
         {
