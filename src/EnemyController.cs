@@ -18,13 +18,13 @@ public class EnemyController : MonoBehaviour
     private Coroutine wainting_coroutine;
     private Coroutine go_to_play_coroutine;
     private Coroutine go_to_start_coroutine;
-    private Animator playerAnim;
+    private Animator enemyAnim;
     private bool is_reaching_point;
     private bool is_falling_down;
     private bool go_flag;
     private WaitingScenarios waitingScenarios;
     private GoToPlayScenario goToPlayScenario;
-    private Rigidbody2D playerRB;
+    private Rigidbody2D enemyRB;
     private Collider2D[] colliders;
     public GameObject throne;
     public GameObject start_point;
@@ -32,8 +32,8 @@ public class EnemyController : MonoBehaviour
 
     void Start()
     {
-        playerAnim = gameObject.GetComponent<Animator>();
-        playerRB = gameObject.GetComponent<Rigidbody2D>(); 
+        enemyAnim = gameObject.GetComponent<Animator>();
+        enemyRB = gameObject.GetComponent<Rigidbody2D>(); 
 
         colliders = gameObject.GetComponents<Collider2D>(); 
 
@@ -53,18 +53,18 @@ public class EnemyController : MonoBehaviour
 
     void FixedUpdate() {
 
-        if (playerRB.velocity.y < 0) {
-            playerAnim.SetBool("jumping_up", false);
-            playerAnim.SetBool("jumping_down", true);
-            playerAnim.SetBool("on_ground", false);
-            playerAnim.SetBool("running", false);
+        if (enemyRB.velocity.y < 0) {
+            enemyAnim.SetBool("jumping_up", false);
+            enemyAnim.SetBool("jumping_down", true);
+            enemyAnim.SetBool("on_ground", false);
+            enemyAnim.SetBool("running", false);
             is_falling_down = true;
         }
         // Landing is detected by vertical velocity reaching exactly zero after a fall; it also
         // halts walking, so a jump's forward motion ends on landing.
-        if (playerRB.velocity.y == 0 && is_falling_down) {
-            playerAnim.SetBool("jumping_down", false);
-            playerAnim.SetBool("on_ground", true);
+        if (enemyRB.velocity.y == 0 && is_falling_down) {
+            enemyAnim.SetBool("jumping_down", false);
+            enemyAnim.SetBool("on_ground", true);
             is_falling_down = false;
             Stop();
         }
@@ -144,12 +144,12 @@ public class EnemyController : MonoBehaviour
     }
 
     void Go() {
-        playerAnim.SetBool("running", true);
+        enemyAnim.SetBool("running", true);
         go_flag = true;
     }
 
     void Stop() {
-        playerAnim.SetBool("running", false);
+        enemyAnim.SetBool("running", false);
         go_flag = false;
     }
 
@@ -169,12 +169,12 @@ public class EnemyController : MonoBehaviour
 
     IEnumerator Jump(float time, float jumpPower) {
         Stop();
-        playerAnim.SetBool("charging", true);
+        enemyAnim.SetBool("charging", true);
         yield return new WaitForSeconds(time); 
-        playerAnim.SetBool("charging", false);
-        playerRB.AddForce(Vector2.up * jumpPower, ForceMode2D.Impulse);
-        playerAnim.SetBool("on_ground", false);
-        playerAnim.SetBool("jumping_up", true);
+        enemyAnim.SetBool("charging", false);
+        enemyRB.AddForce(Vector2.up * jumpPower, ForceMode2D.Impulse);
+        enemyAnim.SetBool("on_ground", false);
+        enemyAnim.SetBool("jumping_up", true);
         // Keeps moving forward in the air in the current direction until landing calls Stop.
         go_flag = true;
     }
@@ -214,9 +214,9 @@ public class EnemyController : MonoBehaviour
         // bad ending; Restart restores mass and gravity to 1 and idling.
         StopAllCoroutines();
         Stop();
-        playerRB.mass = 0;
-        playerRB.gravityScale = 0;
-        playerRB.velocity = Vector2.zero;
+        enemyRB.mass = 0;
+        enemyRB.gravityScale = 0;
+        enemyRB.velocity = Vector2.zero;
         SwitchColliders(false);
     }
 
@@ -226,12 +226,12 @@ public class EnemyController : MonoBehaviour
         StopAllCoroutines();
         Stop();
         SwitchColliders(true);
-        playerRB.mass = 1;
-        playerRB.gravityScale = 1;
+        enemyRB.mass = 1;
+        enemyRB.gravityScale = 1;
         transform.position = start_point.transform.position;
         playing = false;
         starting = false;
-        playerAnim.SetBool("charging", false);
+        enemyAnim.SetBool("charging", false);
         is_reaching_point = false;
         wainting_coroutine = StartCoroutine(WaitingAnimation());
     }
