@@ -35,12 +35,12 @@ public class ElevatorController : MonoBehaviour
         raycast_position = new Vector3(transform.position.x, transform.position.y + ray_offset, transform.position.z);
         RaycastHit2D hit = Physics2D.Raycast(raycast_position, Vector2.up, ray_length);
         if (hit.collider != null && hit.collider.name == "elevator_bound") {
-            float offset = 10f;
+            float returnDelay = 10f;
             // Runs every frame while the bound is hit, but queues a GoToStart only when none is
             // pending; it fires 10 s later.
             StopCoroutine("Up");
             if (!IsInvoking("GoToStart"))
-                Invoke("GoToStart", offset);
+                Invoke("GoToStart", returnDelay);
         }
         // Pushes coroutine-driven transform moves into physics before the next raycast.
         Physics2D.SyncTransforms();

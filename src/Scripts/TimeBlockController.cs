@@ -51,8 +51,8 @@ namespace Scripts
             // remainder.
             for (int i = 1; i <= triggerDelay; i++)
             {
-                GameObject clone = Resources.Load<GameObject>("prefabs/numbers/" + i.ToString());
-                numbers[i.ToString()] = clone;
+                GameObject numberPrefab = Resources.Load<GameObject>("prefabs/numbers/" + i);
+                numbers[i.ToString()] = numberPrefab;
             }
         }
 
