@@ -15,7 +15,9 @@ public class CreditsScenario: System.Object
         const string DELAY = "delay";
         // Cards with empty title and body act as timed pauses, e.g. the leading blank holds the
         // screen for 4 seconds before the first text appears.
-        Dictionary<string, object>[] scenario = new Dictionary<string, object>[]{
+        // A new array is built on every call, so callers can change entries without touching later
+        // calls.
+        return new Dictionary<string, object>[]{
             // {title, body, delay}
             new Dictionary<string, object>{{TITLE,""},{BODY,""},{DELAY,4f}}, //0
 
@@ -57,9 +59,5 @@ public class CreditsScenario: System.Object
             new Dictionary<string, object>{{TITLE,"Thanks for playing!"},{BODY,""},{DELAY,5f}}, //17
             
         };
-
-        // A new array is built on every call, so callers can change entries without touching later
-        // calls.
-        return scenario;
     }
 }

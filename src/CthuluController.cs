@@ -61,7 +61,7 @@ public class CthuluController : MonoBehaviour
     /// </summary>
     private float InitOffset() {
         tentacle_obj = Instantiate(tentacle, transform.position, Quaternion.identity);
-        float tentacle_width = tentacle_obj.gameObject.GetComponent<Collider2D>().bounds.size.x;
+        float tentacle_width = tentacle_obj.GetComponent<Collider2D>().bounds.size.x;
         DestroyTentacle();
         return tentacle_width * fix_offset;
     }

@@ -181,8 +181,7 @@ public class KFPPathController : MonoBehaviour
     private float InitOffset()
     {
         GameObject number = Instantiate(numbers["0"], lostChickenCounterPoint.transform.position, Quaternion.identity, lostChickenCounterPoint.transform);
-        Collider2D nc = number.gameObject.GetComponent<Collider2D>();
-        float x = nc.bounds.size.x;
+        float x = number.GetComponent<Collider2D>().bounds.size.x;
         // The bounds are read before Destroy, which removes the object at the end of the frame.
         Destroy(number);
         return x;

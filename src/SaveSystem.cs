@@ -12,9 +12,7 @@ public class SaveSystem
         // The file holds JsonUtility JSON text, whatever its extension says.
         string path = Application.persistentDataPath + "/settings.hoodie";
 
-        SettingsData data = new SettingsData(settings);
-
-        File.WriteAllText(path, JsonUtility.ToJson(data));
+        File.WriteAllText(path, JsonUtility.ToJson(new SettingsData(settings)));
     }
 
     public static SettingsData LoadSettings()
@@ -24,9 +22,7 @@ public class SaveSystem
         {
             try
             {
-                SettingsData data = JsonUtility.FromJson<SettingsData>(File.ReadAllText(path));
-
-                return data;
+                return JsonUtility.FromJson<SettingsData>(File.ReadAllText(path));
             }
             catch (ArgumentException)
             {

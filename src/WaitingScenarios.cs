@@ -34,9 +34,7 @@ public class WaitingScenarios
                 break;
         }
 
-        KeyValuePair<string, float> current_scenario = new KeyValuePair<string, float>(scenario, timer);
-
-        return current_scenario;
+        return new KeyValuePair<string, float>(scenario, timer);
     }
 
 }

@@ -37,13 +37,11 @@ namespace Scripts
 
             foreach (var bc in bcs)
             {
-                Vector3 size = bc.size;
-                
                 // Range is half the first trigger collider's height either side of the start:
                 // height 2 at y 3 gives 2 to 4.
                 if(bc.isTrigger)
                 {
-                    float offset = size.y / 2;
+                    float offset = bc.size.y / 2;
 
                     maxOffsetY = startPosY + offset;
                     minOffsetY = startPosY - offset;
